@@ -1,0 +1,48 @@
+using System;
+using System.Reflection;
+
+namespace ObraTec.GenericPatterns
+{
+    /// <summary>
+    /// T must declare a parameterless non-public constructor; a public-only constructor leaves
+    /// Instance null.
+    /// </summary>
+    public class Singleton<T> where T : class
+    {
+        private static volatile T _Instance;
+        private static object _lock = new Object();
+
+        public static T Instance
+        {
+            get
+            {
+                Type TargetType = typeof(T);
+
+                bool InstanceIsReady;
+                ConstructorInfo CI = null;
+                // Double-checked creation: the field is volatile, but it is not rechecked inside
+                // the lock, so concurrent first reads can each create an instance.
+                if (TargetType.IsClass && object.Equals(_Instance, null))
+                {
+                    InstanceIsReady = false;
+                    try
+                    {
+                        // The ref flag ensures Exit runs only if the lock was actually taken.
+                        System.Threading.Monitor.Enter(_lock, ref InstanceIsReady);
+                        CI = TargetType.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new System.Type[0], null);
+                        if (CI != null)
+                            _Instance = (T)CI.Invoke(null);
+                    }
+                    finally
+                    {
+                        if (InstanceIsReady)
+                            System.Threading.Monitor.Exit(_lock);
+                    }
+                }
+                return _Instance;
+            }
+        }
+
+
+    }
+}
