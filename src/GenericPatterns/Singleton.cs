@@ -20,8 +20,8 @@ namespace ObraTec.GenericPatterns
 
                 bool InstanceIsReady;
                 ConstructorInfo CI = null;
-                // Double-checked creation: the field is volatile, but it is not rechecked inside
-                // the lock, so concurrent first reads can each create an instance.
+                // Double-checked creation: the volatile field is checked again inside the lock,
+                // so concurrent first reads create a single instance.
                 if (TargetType.IsClass && object.Equals(_Instance, null))
                 {
                     InstanceIsReady = false;
@@ -30,7 +30,7 @@ namespace ObraTec.GenericPatterns
                         // The ref flag ensures Exit runs only if the lock was actually taken.
                         System.Threading.Monitor.Enter(_lock, ref InstanceIsReady);
                         CI = TargetType.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new System.Type[0], null);
-                        if (CI != null)
+                        if (CI != null && object.Equals(_Instance, null))
                             _Instance = (T)CI.Invoke(null);
                     }
                     finally

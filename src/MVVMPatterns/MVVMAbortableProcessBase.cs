@@ -64,7 +64,7 @@ namespace ObraTec.MVVMPatterns
     public abstract class MVVMAbortableProcessBase : MVVMViewModelBase
     {
         /// <summary>
-        /// Extensions accepted by CheckScript; the comparison is exact, so ".CMD" is rejected.
+        /// Extensions accepted by CheckScript; the comparison ignores case, so ".CMD" is accepted.
         /// </summary>
         private readonly string[] AvailableExtensionScript = { ".cmd", ".bat", ".vbs" };
 
@@ -391,7 +391,7 @@ namespace ObraTec.MVVMPatterns
         protected bool CheckScript(string ScriptFilePath)
         {
             FileInfo FI = new FileInfo(ScriptFilePath);
-            IEnumerable<string> StrFound = AvailableExtensionScript.Where(x => x == FI.Extension);
+            IEnumerable<string> StrFound = AvailableExtensionScript.Where(x => string.Equals(x, FI.Extension, StringComparison.OrdinalIgnoreCase));
             return (StrFound.Count() == 1);
         }
 

@@ -27,8 +27,7 @@ namespace ObraTec.WMIUtilities
         public string VolumeName { get; set; }
 
         /// <summary>
-        /// Holds the serial from GetVolumeSerial, which casts the unsigned value to int, so serials
-        /// at or above 0x80000000 come out negative.
+        /// Holds the unsigned 32-bit serial from GetVolumeSerial.
         /// </summary>
         public long VolumeSN { get; set; }
 
@@ -189,7 +188,7 @@ namespace ObraTec.WMIUtilities
         /// Utiliser cette fonction pour obtenir le numéro de volume.
         /// A utiliser après GetVolumeName
         /// </summary>
-        private static int GetVolumeSerial(string MountPoint)
+        private static uint GetVolumeSerial(string MountPoint)
         {
             uint VolumeSerialNo = 0;
             uint MaximumComponentLength = 0;
@@ -200,8 +199,7 @@ namespace ObraTec.WMIUtilities
             {
                 Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());
             }
-            // The cast keeps the bits but can change the sign; see VolumeSN.
-            return (int)VolumeSerialNo;
+            return VolumeSerialNo;
         }
 
         private void GetExtendedData(string RootPath)

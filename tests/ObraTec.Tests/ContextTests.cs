@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
 using ObraTec.Context;
 using ObraTec.GenericPatterns;
 using Xunit;
@@ -8,6 +10,12 @@ namespace ObraTec.Tests
     public class PublicOnly
     {
         public PublicOnly() { }
+    }
+
+    public class SlowSingleton
+    {
+        public static int Constructions;
+        private SlowSingleton() { Interlocked.Increment(ref Constructions); Thread.Sleep(100); }
     }
 
     public class ContextTests
@@ -53,6 +61,24 @@ namespace ObraTec.Tests
             Assert.NotNull(Singleton<WorkContext>.Instance);
             Assert.Same(Singleton<WorkContext>.Instance, WorkContext.Instance);
             Assert.Null(Singleton<PublicOnly>.Instance);
+        }
+
+        [Fact]
+        public void Singleton_ConcurrentFirstReads_ConstructOnce()
+        {
+            var start = new ManualResetEvent(false);
+            var results = new SlowSingleton[8];
+            var threads = Enumerable.Range(0, results.Length).Select(i => new Thread(() =>
+            {
+                start.WaitOne();
+                results[i] = Singleton<SlowSingleton>.Instance;
+            })).ToList();
+            threads.ForEach(t => t.Start());
+            start.Set();
+            threads.ForEach(t => t.Join());
+
+            Assert.Equal(1, SlowSingleton.Constructions);
+            Assert.All(results, r => Assert.Same(results[0], r));
         }
     }
 }
