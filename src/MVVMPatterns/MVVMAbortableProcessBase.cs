@@ -37,22 +37,22 @@ namespace ObraTec.MVVMPatterns
         {
             if (PropertyChanged != null)
             {
+                System.ComponentModel.PropertyChangedEventArgs args;
                 try
                 {
-                    System.ComponentModel.PropertyChangedEventArgs args;
                     // The cache dictionary is not synchronized; concurrent notifications from
-                    // several threads may throw here.
+                    // several threads may throw here, and fresh args are used instead.
                     if (!_eventArgsCache.TryGetValue(propertyName, out args))
                     {
                         args = new System.ComponentModel.PropertyChangedEventArgs(propertyName);
                         _eventArgsCache.Add(propertyName, args);
                     }
-                    PropertyChanged(this, args);
                 }
                 catch (Exception)
                 {
-                    PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                    args = new System.ComponentModel.PropertyChangedEventArgs(propertyName);
                 }
+                PropertyChanged(this, args);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace ObraTec.WMIUtilities
         public static extern int WNetGetConnection([MarshalAs(UnmanagedType.LPTStr)]string localName, [MarshalAs(UnmanagedType.LPTStr)]StringBuilder remoteName, ref int length);
 
 
-        [DllImport("kernel32.dll")]
+        [DllImport("kernel32.dll", SetLastError = true)]
         private static extern bool GetVolumeInformation(string PathName,
                                   StringBuilder VolumeNameBuffer,
                                   uint VolumeNameSize,
