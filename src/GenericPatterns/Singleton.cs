@@ -18,24 +18,24 @@ namespace ObraTec.GenericPatterns
             {
                 Type TargetType = typeof(T);
 
-                bool InstanceIsReady;
+                bool LockTaken;
                 ConstructorInfo CI = null;
                 // Double-checked creation: the volatile field is checked again inside the lock,
                 // so concurrent first reads create a single instance.
                 if (TargetType.IsClass && object.Equals(_Instance, null))
                 {
-                    InstanceIsReady = false;
+                    LockTaken = false;
                     try
                     {
                         // The ref flag ensures Exit runs only if the lock was actually taken.
-                        System.Threading.Monitor.Enter(_lock, ref InstanceIsReady);
+                        System.Threading.Monitor.Enter(_lock, ref LockTaken);
                         CI = TargetType.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new System.Type[0], null);
                         if (CI != null && object.Equals(_Instance, null))
                             _Instance = (T)CI.Invoke(null);
                     }
                     finally
                     {
-                        if (InstanceIsReady)
+                        if (LockTaken)
                             System.Threading.Monitor.Exit(_lock);
                     }
                 }
