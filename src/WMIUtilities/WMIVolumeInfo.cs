@@ -149,13 +149,11 @@ namespace ObraTec.WMIUtilities
 
                     if (error == 0)
                     {
-                        DirectoryInfo dir = new DirectoryInfo(originalPath);
-
-                        string pathRoot = @Path.GetPathRoot(originalPath);
+                        string pathRoot = Path.GetPathRoot(originalPath);
 
                         // Keeps the part after the root, e.g. z:\docs\a on \\srv\share gives
                         // docs\a, so the result is \\srv\share\docs\a.
-                        string networkShare = @Path.GetFullPath(originalPath).Substring(pathRoot.Length);
+                        string networkShare = Path.GetFullPath(originalPath).Substring(pathRoot.Length);
 
                         return Path.Combine(sb.ToString().TrimEnd(), networkShare);
                     }
@@ -172,15 +170,12 @@ namespace ObraTec.WMIUtilities
         {
             // Volume GUID paths are about 50 characters long, so 100 characters is enough.
             StringBuilder sbName = new StringBuilder(100);
-            if (!GetVolumeNameForVolumeMountPoint(MountPoint, sbName, 100))
+            if (!GetVolumeNameForVolumeMountPoint(MountPoint, sbName, (uint)sbName.Capacity))
             {
                 Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());
             }
 
-
-            string val = sbName.ToString();
-
-            return val;
+            return sbName.ToString();
         }
 
 
@@ -260,10 +255,6 @@ namespace ObraTec.WMIUtilities
                     }
                 }
             }
-
-            oMs = null;
-            oConn = null;
-
         }
 
 
