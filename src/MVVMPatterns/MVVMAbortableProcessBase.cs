@@ -306,8 +306,7 @@ namespace ObraTec.MVVMPatterns
         /// </summary>
         protected void SetVisibleItem(EVisibleItems en_inVisibleItem)
         {
-            EVisibleItems _actionItem = en_inVisibleItem;
-            switch (_actionItem)
+            switch (en_inVisibleItem)
             {
                 case EVisibleItems.enNone:      _mSetNothingVisible();  break;
                 case EVisibleItems.enAbort:     _mSetAbortingVisible(); break;
