@@ -59,7 +59,7 @@ namespace ObraTec.Context
         /// </summary>
         public string ComputeHASH(string text)
         {
-            System.Text.Encoding encoding = System.Text.UnicodeEncoding.UTF8;
+            Encoding encoding = Encoding.UTF8;
             string output = string.Empty;
             Byte[] byteBuffer = encoding.GetBytes(text);
             using (var sha = new SHA1CryptoServiceProvider())
