@@ -88,8 +88,6 @@ namespace ObraTec.XMLSerialization
             {
                 result = default(T);
             }
-
-          xmlData = null;
         }
         catch(Exception Ex)
         {
